@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class CollectThunderBolt : MonoBehaviour
+{
+    public AudioClip pickSound;
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.gameObject.tag.Equals("Player"))
+        {
+            Destroy(gameObject);
+            if (pickSound != null)
+            {
+                AudioManager.Instance.PlayGameFxGracefully(pickSound);
+            }
+            GameManager.Instance.IncreaseJumpMeter();
+        }
+    }
+}
