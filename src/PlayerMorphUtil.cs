@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
-public class PlayerMorphUtil : MonoBehaviour {
+public partial class PlayerMorphUtil : MonoBehaviour {
 	public static PlayerMorphUtil Instance;
 	public GameObject whale;
 	public GameObject flyWhale;
