@@ -17,8 +17,8 @@ public class Purchaser : MonoBehaviour, IStoreListener
 	private static string allCharactersGoogle = "com.zalmerex.sharkescape";
 
 
-	private static IStoreController m_StoreController;
-	private static IExtensionProvider m_StoreExtensionProvider;
+	private IStoreController m_StoreController;
+	private IExtensionProvider m_StoreExtensionProvider;
 
 	public GameObject iapError;
 
