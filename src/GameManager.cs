@@ -181,6 +181,7 @@ public class GameManager : MonoBehaviour
 
     public void StopGame()
     {
+        playing = false;
         SceneManager.LoadScene("SampleScene");
         Time.timeScale = 1;
     }
