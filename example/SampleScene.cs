@@ -32,11 +32,14 @@ public static class SampleScene
         camera.AddComponent<UnderwaterEffect>().mat = new Material();
 
         Player = Obj("boy-wrapper", null, "Player", 0, 7.22f);
-        Player.AddComponent<Rigidbody2D>();
+        Player.AddComponent<Rigidbody2D>().drag = 1;
         Player.AddComponent<BoxCollider2D>();
         var control = Player.AddComponent<JoystickControl>();
         Player.AddComponent<PlayOuchOnCollide>();
-        Obj("bite-trigger", Player.transform, "bite-trigger", 1.5f).AddComponent<BoxCollider2D>().isTrigger = true;
+        // Ahead of the fish, but holding its centre, so that the dash's ray starts inside it and passes it by.
+        var biteTrigger = Obj("bite-trigger", Player.transform, "bite-trigger", 0.6f).AddComponent<BoxCollider2D>();
+        biteTrigger.size = new Vector2(2.4f, 1.8f);
+        biteTrigger.isTrigger = true;
         var trail = Obj("player-trail", Player.transform, "player-trail");
         var shock = Particles("Shock", Player.transform, 1, true, ParticleSystemStopAction.None);
         var shockMain = shock.main;

@@ -1,5 +1,5 @@
 // Stand-in for the game engine's 2D physics (UnityEngine): bodies move by their velocity under
-// gravity, boxes that newly overlap get trigger or collision enter messages, and rays find
+// gravity, slowed by their drag, boxes that newly overlap get trigger or collision enter messages, and rays find
 // boxes. There is no collision response: bodies pass through each other.
 using System;
 using System.Collections.Generic;
@@ -16,6 +16,7 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float angularVelocity;
+        public float drag;
         public float gravityScale = 1f;
         public float mass = 1f;
         public RigidbodyConstraints2D constraints;
@@ -25,7 +26,7 @@ namespace UnityEngine
         internal void Step(float dt)
         {
             if (bodyType == RigidbodyType2D.Static) return;
-            if (bodyType == RigidbodyType2D.Dynamic) velocity += Physics2D.gravity * gravityScale * dt;
+            if (bodyType == RigidbodyType2D.Dynamic) velocity = (velocity + Physics2D.gravity * gravityScale * dt) / (1 + dt * drag);
             if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) velocity.x = 0;
             if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) velocity.y = 0;
             transform.position += (Vector3)(velocity * dt);
