@@ -41,7 +41,7 @@ public static class SampleScene
         biteTrigger.size = new Vector2(2.4f, 1.8f);
         biteTrigger.isTrigger = true;
         var trail = Obj("player-trail", Player.transform, "player-trail");
-        var shock = Particles("Shock", Player.transform, 1, true, ParticleSystemStopAction.None);
+        var shock = Particles("Shock", null, 1, true, ParticleSystemStopAction.None);
         var shockMain = shock.main;
         shockMain.playOnAwake = false;
         camera.AddComponent<CamController>().player = Player;
@@ -275,6 +275,8 @@ public static class SampleScene
         morph.wings.AddComponent<Rigidbody2D>();
         morph.smokePuff = Particles("smoke-puff", prefabs, 1, false, ParticleSystemStopAction.None);
         morph.waterPuff = Particles("water-puff", prefabs, 1, false, ParticleSystemStopAction.None);
+        // WaterPuff parents the puff to the fish, whose children get the bite animation.
+        morph.waterPuff.gameObject.AddComponent<Animator>();
         morph.goldfishTag = Blank("goldfishTag");
         morph.pikeTag = Blank("pikeTag");
         morph.sailfishTag = Blank("sailfishTag");
