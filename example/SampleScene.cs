@@ -349,10 +349,11 @@ public static class SampleScene
         moneySpawner.player = Player;
         moneySpawner.spawnRate = 3;
         moneySpawner.maxPrefabs = 5;
-        moneySpawner.minX = 20;
-        moneySpawner.maxX = 60;
-        moneySpawner.minY = 20;
-        moneySpawner.maxY = 50;
+        moneySpawner.minX = 10;
+        moneySpawner.maxX = 20;
+        moneySpawner.minY = -25;
+        moneySpawner.maxY = 10;
+        moneySpawner.offsetFromPlayer = true;
         moneySpawner.spawnAboveY = 20;
         moneySpawner.spawnBelowY = 60;
 

@@ -12,7 +12,7 @@ static class Game
     public static GameObject Shark => SampleScene.Shark;
 
     /// <summary>A new start of the program: the last scene ends and saves, then SampleScene loads and its first frame runs.</summary>
-    public static void Start(string saveFolder = null)
+    public static void Start(string saveFolder = null, System.Action beforeFirstFrame = null)
     {
         Engine.RegisterScene("Empty", () => { });
         SceneManager.LoadScene("Empty");
@@ -23,6 +23,7 @@ static class Game
         Random.InitState(7);
         SampleScene.Register();
         SceneManager.LoadScene(SampleScene.Name);
+        beforeFirstFrame?.Invoke();
         Engine.Frame(1f / 60);
     }
 
@@ -41,6 +42,13 @@ static class Game
     }
 
     public static void Run(float seconds) => Engine.Run(seconds);
+
+    public static void RunUntil(System.Func<bool> condition, float seconds = 5)
+    {
+        for (int frame = 0; frame < seconds * 60 && !condition(); frame++) Engine.Frame(1f / 60);
+        Assert.True(condition());
+    }
+
     public static void Step() => Engine.Frame(Time.fixedDeltaTime);
     public static GameObject Find(string name) => Engine.Find(name);
     public static string Text(string name) => Find(name)?.GetComponent<Text>().text;

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -7,12 +6,6 @@ public class SwimTests
     static JoystickControl Control => Game.Player.GetComponent<JoystickControl>();
     static Rigidbody2D Body => Game.Player.GetComponent<Rigidbody2D>();
     static float Y => Game.Player.transform.position.y;
-
-    static void RunUntil(Func<bool> condition, float seconds = 5)
-    {
-        for (int frame = 0; frame < seconds * 60 && !condition(); frame++) Game.Run(1f / 60);
-        Assert.True(condition());
-    }
 
     [Fact]
     public void TheJoystickSwimsAndTurnsTheFishAndTheBoostDashesAhead()
@@ -54,7 +47,7 @@ public class SwimTests
         Game.Play();
 
         Game.Press("Joystick", 200, 300);
-        RunUntil(() => Y > 16.5f);
+        Game.RunUntil(() => Y > 16.5f);
         Assert.False(GameManager.Instance.playerInWater);
         Assert.False(Control.moveEnabled);
         Assert.NotNull(Game.Find("water-puff(Clone)"));
@@ -62,10 +55,10 @@ public class SwimTests
         Game.Release("Joystick");
         Game.Step();
         Assert.Equal(PlayerMorphUtil.Instance.characterJumpGravity, Body.gravityScale);
-        RunUntil(() => Body.velocity.y < 0);
+        Game.RunUntil(() => Body.velocity.y < 0);
         Game.Step();
         Assert.Equal(1.2f, Body.gravityScale);
-        RunUntil(() => Y < 15.5f);
+        Game.RunUntil(() => Y < 15.5f);
         Assert.True(GameManager.Instance.playerInWater);
         Assert.True(Control.moveEnabled);
     }
@@ -79,7 +72,7 @@ public class SwimTests
         Game.Press("Joystick", 300, 200);
         for (int i = 0; i < thunderbolts; i++)
         {
-            RunUntil(() => Game.Find("Thunderbolt(Clone)") != null, 10);
+            Game.RunUntil(() => Game.Find("Thunderbolt(Clone)") != null, 10);
             Game.Meet(Game.Find("Thunderbolt(Clone)"));
         }
         Assert.Equal(thunderbolts + " / 5", Game.Text("JumpMeter"));
@@ -125,11 +118,11 @@ public class SwimTests
         Game.Start();
         Game.Tap("NoSharkButton");
         Game.Play();
-        RunUntil(() => Game.Find("WingsPickup(Clone)") != null, 12);
+        Game.RunUntil(() => Game.Find("WingsPickup(Clone)") != null, 12);
         var wings = Game.Find("WingsPickup(Clone)");
 
         Game.Press("Joystick", 200, 300);
-        RunUntil(() => Y > 17);
+        Game.RunUntil(() => Y > 17);
         Game.Meet(wings);
         Assert.Equal(PlayerType.FLYING_GOLDFISH, PlayerMorphUtil.Instance.playerType);
         Assert.True(PlayerMorphUtil.Instance.flyGoldfish.activeSelf);
@@ -140,7 +133,7 @@ public class SwimTests
         Assert.True(Y > 16);
 
         Game.Press("Joystick", 200, 100);
-        RunUntil(() => Y < 16);
+        Game.RunUntil(() => Y < 16);
         Game.Run(1);
         Assert.Equal(PlayerType.GOLDFISH, PlayerMorphUtil.Instance.playerType);
         Assert.Equal("", Game.Text("TimerCount"));
@@ -155,7 +148,7 @@ public class SwimTests
         Game.Tap("NoSharkButton");
         Game.Play();
         Game.Press("Joystick", 200, 300);
-        RunUntil(() => Y > 17);
+        Game.RunUntil(() => Y > 17);
         PlayerMorphUtil.Instance.Fly(3);
 
         Game.Run(2.9f);
