@@ -550,7 +550,7 @@ public class GameManager : MonoBehaviour
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/loveyouwhaleymuch.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/loveyouwhaleymuch.dat", FileMode.Open);
 
             CryptoManager.AESEncryptedText encryptedData = (CryptoManager.AESEncryptedText)bf.Deserialize(file);
             file.Close();
