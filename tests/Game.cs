@@ -14,8 +14,7 @@ static class Game
     /// <summary>A new start of the program: the last scene ends and saves, then SampleScene loads and its first frame runs.</summary>
     public static void Start(string saveFolder = null, System.Action beforeFirstFrame = null)
     {
-        Engine.RegisterScene("Empty", () => { });
-        SceneManager.LoadScene("Empty");
+        StartEmpty();
         Application.persistentDataPath = saveFolder ?? Directory.CreateTempSubdirectory("fish-game-").FullName;
         GameManager.playing = false;
         GameManager.isPauseMenu = false;
@@ -25,6 +24,18 @@ static class Game
         SceneManager.LoadScene(SampleScene.Name);
         beforeFirstFrame?.Invoke();
         Engine.Frame(1f / 60);
+    }
+
+    /// <summary>Ends the last scene and loads one with no objects; no key, button, axis or touch is held.</summary>
+    public static void StartEmpty()
+    {
+        Engine.RegisterScene("Empty", () => { });
+        SceneManager.LoadScene("Empty");
+        Input.SetAxis("Horizontal", 0);
+        Input.SetAxis("Vertical", 0);
+        Input.SetMouseButton(0, false);
+        Input.SetTouches();
+        foreach (var key in new[] { KeyCode.A, KeyCode.D, KeyCode.W, KeyCode.S, KeyCode.Space }) Input.SetKey(key, false);
     }
 
     /// <summary>Starts a game from the main menu, through the tutorial on the first one, and waits for the controls.</summary>

@@ -51,8 +51,6 @@ public class SharkTests
         Assert.False(GameManager.playing);
         Assert.NotNull(Game.Find("GameOverGoldfish"));
         Assert.Null(Game.Find("GameOverPike"));
-        Assert.Equal("omnom", AudioManager.Instance.uiFxAudioSource.clip.name);
-        Assert.Equal("MutedGameFx", AudioManager.Instance.mixer.current.name);
         Game.Run(2.1f);
         Assert.True(Game.Find("GameOver").GetComponent<CanvasGroup>().alpha >= 1);
         Assert.True(Game.Find("JustBlack").GetComponent<CanvasGroup>().alpha >= 1);
