@@ -40,8 +40,6 @@ namespace UnityEngine
         internal bool active = true;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -151,7 +149,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => IsLive;
     }
 
     public class MonoBehaviour : Behaviour

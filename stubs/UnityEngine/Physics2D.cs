@@ -76,7 +76,6 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public float distance;
-        public Vector2 point;
     }
 
     public static class Physics2D
@@ -153,7 +152,7 @@ namespace UnityEngine
                 }
                 if (Slab(origin.x, d.x, min.x, max.x) && Slab(origin.y, d.y, min.y, max.y))
                 {
-                    hits.Add(new RaycastHit2D { collider = c, distance = near, point = origin + d * near });
+                    hits.Add(new RaycastHit2D { collider = c, distance = near });
                 }
             }
             return hits.OrderBy(h => h.distance).ToArray();
