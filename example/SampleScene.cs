@@ -106,14 +106,15 @@ public static class SampleScene
         var joystickBackground = Ui("Joystick", hud, 200, 200, 200, 200);
         var joystick = joystickBackground.AddComponent<FixedJoystick>();
         joystick.background = (RectTransform)joystickBackground.transform;
-        joystick.handle = (RectTransform)Ui("Handle", joystickBackground.transform, 0, 0, 80, 80).transform;
+        joystick.handle = (RectTransform)Ui("Handle", joystickBackground.transform, 200, 200, 80, 80).transform;
         var boostButton = Ui("BoostButton", hud, 1700, 200, 200, 200);
         boostButton.AddComponent<Image>();
         boostButton.AddComponent<JoyButton>();
         var line = Ui("Line", hud, 960, 1000, 960, 20);
         line.AddComponent<LineDistance>();
-        Ui("line-whale", line.transform, 480, 0, 60, 60, "line-whale").AddComponent<Image>();
-        Ui("line-shark", line.transform, -480, 0, 60, 60, "line-shark").AddComponent<Image>();
+        var lineWhale = Ui("line-whale", line.transform, 1440, 1000, 60, 60, "line-whale");
+        lineWhale.AddComponent<Image>();
+        Ui("line-shark", line.transform, 480, 1000, 60, 60, "line-shark").AddComponent<Image>();
         var quitButton = UiButton("QuitButton", hud, 100, 1000, null);
         var pauseButton = UiButton("PauseButton", hud, 100, 900, null);
         var reward2x = UiButton("Reward2xButton", hud, 1700, 500, null);
@@ -270,6 +271,7 @@ public static class SampleScene
         morph.shark = Fish("shark");
         morph.flyShark = Fish("flying-shark");
         morph.player = Player;
+        morph.linePlayerTag = lineWhale;
         morph.wings = Prefab("wings");
         morph.wings.AddComponent<SpriteRenderer>();
         morph.wings.AddComponent<Rigidbody2D>();
