@@ -13,6 +13,7 @@ public class StoreTests
     public void BuyingAllCharactersIsDeclinedUnpaidAndUnlocksEverySelectorOncePaid()
     {
         Game.Start();
+        Game.Tap("QuitButton");
         Game.Tap("SharkButton");
         Assert.NotNull(Game.Find("IapPrompt"));
 
