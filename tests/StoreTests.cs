@@ -14,6 +14,7 @@ public class StoreTests
     {
         Game.Start();
         Game.Tap("QuitButton");
+        Game.Step();
         Game.Tap("SharkButton");
         Assert.NotNull(Game.Find("IapPrompt"));
 
