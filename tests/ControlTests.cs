@@ -88,7 +88,7 @@ public class ControlTests
         Assert.Equal(0, body.velocity.x, 3);
         Assert.InRange(shark.transform.rotation.eulerAngles.z, 45, 90);
         Input.SetMouseButton(0, false);
-        Engine.Frame(1f / 60);
+        Game.Step();
         Assert.Equal(0.2f, animator.speed);
     }
 
