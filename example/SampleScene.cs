@@ -545,6 +545,6 @@ public static class SampleScene
     static AudioClip Clip(string name) => AudioClip.Create(name, 22050, 1, 44100, false);
 
     // Sets a serialized field by name, public or private, as the engine does when it loads a scene.
-    static void Wire(object target, string field, object value) =>
+    public static void Wire(object target, string field, object value) =>
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 }

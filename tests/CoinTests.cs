@@ -87,8 +87,8 @@ public class CoinTests
     {
         Game.Start();
         var game = GameManager.Instance;
-        typeof(GameManager).GetField("coinLevel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(game, level);
-        typeof(GameManager).GetField("coinCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(game, (long)coins);
+        SampleScene.Wire(game, "coinLevel", level);
+        SampleScene.Wire(game, "coinCount", (long)coins);
 
         Assert.Equal(expected, game.CheckCoinLevel());
     }

@@ -81,7 +81,7 @@ public class MenuTests
         Assert.Equal(PlayerType.GOLDFISH, PlayerMorphUtil.Instance.playerType);
         Game.Tap("CancelButton");
 
-        typeof(GameManager).GetField("coinLevel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(GameManager.Instance, CoinLevel.Fourth);
+        SampleScene.Wire(GameManager.Instance, "coinLevel", CoinLevel.Fourth);
         GameManager.Instance.EnablePlayerSelectors();
         Assert.True(Selector("OrcaButton").playerEnabled);
         Assert.False(Selector("WhaleButton").playerEnabled);
