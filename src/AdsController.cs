@@ -44,6 +44,10 @@ public class AdsController : MonoBehaviour
         if (result != ShowResult.Finished)
         {
             GameManager.Instance.ShowError("The video did not finish, so there is no reward");
+            if (reward == CONTINUE)
+            {
+                GameManager.Instance.continueBtn.GetComponent<GameOverStartBtn>().CanBeClicked = true;
+            }
             return;
         }
 

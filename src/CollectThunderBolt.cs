@@ -7,7 +7,7 @@ public class CollectThunderBolt : MonoBehaviour
     {
         if (other.gameObject.tag.Equals("Player"))
         {
-            Destroy(gameObject);
+            gameObject.SetActive(false);
             if (pickSound != null)
             {
                 AudioManager.Instance.PlayGameFxGracefully(pickSound);

@@ -72,10 +72,15 @@ public class SwimTests
         Game.Press("Joystick", 300, 200);
         for (int i = 0; i < thunderbolts; i++)
         {
-            Game.RunUntil(() => Game.Find("Thunderbolt(Clone)") != null, 10);
+            // Bolts far from the fish go, so it is held below them instead of sinking.
+            Game.RunUntil(() =>
+            {
+                Game.Player.transform.position = new Vector3(Game.Player.transform.position.x, 5);
+                return Game.Find("Thunderbolt(Clone)") != null;
+            }, 10);
             Game.Meet(Game.Find("Thunderbolt(Clone)"));
         }
-        Assert.Equal(thunderbolts + " / 5", Game.Text("JumpMeter"));
+        Assert.Equal(System.Math.Min(thunderbolts, 5) + " / 5", Game.Text("JumpMeter"));
         Game.Press("Joystick", 300, 300);
         Game.Player.transform.position = new Vector3(Game.Player.transform.position.x, 14.5f);
         Game.Player.transform.rotation = Quaternion.AngleAxis(45, Vector3.forward);
@@ -94,6 +99,8 @@ public class SwimTests
         Assert.True(plain > 10);
         Assert.True(Game.Player.transform.position.y > 20);
         Assert.True(JumpSpeed(2) > plain * 2.5f);
+        // Bolts keep coming after more pickups than the spawner holds at once.
+        JumpSpeed(8);
     }
 
     [Fact]
