@@ -392,7 +392,7 @@ public static class SampleScene
 
         var divers = Obj("DiverSpawner", null, null, 30, 0);
         divers.AddComponent<DiverSpawner>().player = Player;
-        var diverAway = Obj("Diver", divers.transform).AddComponent<DiverAway>();
+        var diverAway = divers.AddComponent<DiverAway>();
         diverAway.followable = water;
         diverAway.speed = 1;
 

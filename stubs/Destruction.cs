@@ -1,6 +1,6 @@
 // Replacement for the 2D destruction library: Explodable breaks its object into four box
-// fragments named "<name> piece" and hands them to its addons; ExplosionForce pushes bodies away
-// from a point; DestroyObjectDelay removes its object a few seconds after it starts.
+// fragments named "<name> piece", hands them to its addons and takes the object away at once;
+// ExplosionForce pushes dynamic bodies away from a point; DestroyObjectDelay removes its object a few seconds after it starts.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -24,6 +24,7 @@ public class Explodable : MonoBehaviour
             fragments.Add(piece);
         }
         foreach (var addon in GetComponents<ExplodableAddon>()) addon.OnFragmentsGenerated(fragments);
+        gameObject.SetActive(false);
         Destroy(gameObject);
     }
 }
@@ -40,7 +41,7 @@ public class ExplosionForce : MonoBehaviour
 
     public void doExplosion(Vector3 position)
     {
-        foreach (var body in Engine.components.FindAll(c => c is Rigidbody2D && c.IsLive))
+        foreach (var body in Engine.components.FindAll(c => c is Rigidbody2D { bodyType: RigidbodyType2D.Dynamic } && c.IsLive))
         {
             var away = body.transform.position - position;
             if (away.magnitude <= radius) ((Rigidbody2D)body).velocity += (Vector2)away.normalized * (force / ((Rigidbody2D)body).mass);

@@ -71,6 +71,13 @@ public class CoinTests
         Assert.Equal("0 / 1000", Game.Text("CoinCount"));
         Assert.Equal(PlayerType.PIKE, PlayerMorphUtil.Instance.playerType);
         Assert.True(Game.Find("PikeButton").GetComponent<PlayerSelectBtn>().playerEnabled);
+
+        // Ending the scene while the level screen shows still clears all of it.
+        Game.Play();
+        GameManager.Instance.CollectCoin(1000);
+        var cutScene = Game.Find("CutScenePike");
+        Game.StartEmpty();
+        Assert.False(cutScene.activeSelf);
     }
 
     [Theory]

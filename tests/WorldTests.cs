@@ -34,14 +34,45 @@ public class WorldTests
         Assert.NotNull(Game.Find("toonExplosion(Clone)"));
         Game.Step();
         Assert.True(pipe == null);
+        Assert.Equal(4, CountFragments());
         Game.Run(0.5f);
         Assert.Null(Game.Find("toonExplosion(Clone)"));
         Game.Run(3);
         Assert.Null(Game.Find("tube_bottom(Clone) piece"));
 
-        other.transform.position = Game.Shark.transform.position;
+        var dashed = System.Array.Find(GameObject.FindGameObjectsWithTag("Pipe"), one => one != other);
+        Game.Player.transform.rotation = Quaternion.identity;
+        dashed.transform.position = Game.Player.transform.position + Vector3.right * 5;
+        Game.Press("BoostButton", 1700, 200);
+        Game.Step();
+        Game.Release("BoostButton");
+        Game.Step();
+        Assert.True(dashed == null);
+        Assert.Equal(4, CountFragments());
+
+        // A blast 70 away from the fish leaves a pipe frozen beside it where it was, after it thaws too.
+        var frozen = System.Array.Find(GameObject.FindGameObjectsWithTag("Pipe"), one => one != other);
+        Game.Shark.transform.position = Game.Player.transform.position + Vector3.right * -70;
+        frozen.transform.position = Game.Shark.transform.position + Vector3.right * -4.9f;
+        frozen.transform.rotation = Quaternion.identity;
+        Game.Step();
+        other.transform.position = frozen.transform.position + Vector3.right * 4.9f;
         Game.Run(0.1f);
         Assert.True(other == null);
+        var where = frozen.transform.position;
+        Game.Player.transform.position = where + Vector3.right * 40;
+        Game.Run(0.2f);
+        Assert.Equal(RigidbodyType2D.Dynamic, frozen.GetComponent<Rigidbody2D>().bodyType);
+        Assert.True(Vector3.Distance(where, frozen.transform.position) < 0.5f);
+    }
+
+    // Counts the fragments in the world, renaming each for a moment so that the next can be found.
+    static int CountFragments()
+    {
+        var pieces = new System.Collections.Generic.List<GameObject>();
+        for (GameObject piece; (piece = Game.Find("tube_bottom(Clone) piece")) != null; piece.name = "counted") pieces.Add(piece);
+        pieces.ForEach(piece => piece.name = "tube_bottom(Clone) piece");
+        return pieces.Count;
     }
 
     [Fact]
@@ -60,8 +91,6 @@ public class WorldTests
         var submarine = Game.Find("Submarine(Clone)");
         var ship = Game.Find("Ship(Clone)");
 
-        Assert.InRange(Game.Find("Seaweed").transform.position.x - Camera.main.transform.position.x, 25, 40);
-        Assert.True(Game.Find("DiverSpawner").transform.position.x > 30);
         Assert.InRange(Game.Find("Plane(Clone)").transform.position.y, 20, 47);
         Assert.Equal(17, ship.transform.position.y);
         Assert.InRange(Mathf.Abs(ship.transform.position.x - PlayerX), 10, 200);
@@ -70,6 +99,20 @@ public class WorldTests
         Game.Run(0.1f);
         Assert.True(submarine == null);
         Assert.True(ship == null);
+
+        // Each time the fish is far ahead of the diver, the diver is put 20 to 30 ahead of it again.
+        var diver = Object.FindObjectOfType<DiverAway>().transform;
+        for (int i = 0; i < 2; i++)
+        {
+            Game.Player.transform.position += Vector3.right * 400;
+            Game.RunUntil(() => diver.position.x > PlayerX, 25);
+            Assert.InRange(diver.position.x - PlayerX, 20, 30);
+        }
+
+        // The seaweed moves ahead again every 2 or 3 seconds.
+        var seaweed = Game.Find("Seaweed").transform;
+        Game.RunUntil(() => seaweed.position.x - Camera.main.transform.position.x > 25, 3);
+        Assert.InRange(seaweed.position.x - Camera.main.transform.position.x, 25, 40);
     }
 
     [Fact]
