@@ -1,6 +1,7 @@
 // Replacement for the 2D destruction library: Explodable breaks its object into four box
 // fragments named "<name> piece", hands them to its addons and takes the object away at once;
-// ExplosionForce pushes dynamic bodies away from a point; DestroyObjectDelay removes its object a few seconds after it starts.
+// ExplosionForce pushes dynamic bodies away from a point; DestroyObjectDelay removes its object a
+// few seconds after it starts.
 using System.Collections.Generic;
 using UnityEngine;
 
