@@ -53,7 +53,7 @@ public class CoinSpawnerScript : MonoBehaviour
 
             if (allCoins.Peek() != null)
             {
-                if (Vector3.Distance(player.transform.position, allCoins.Peek().transform.position) > 50)
+                if (allCoins.Peek().transform.position.x < player.transform.position.x && Vector3.Distance(player.transform.position, allCoins.Peek().transform.position) > 50)
                 {
                     GameObject coinObj = allCoins.Dequeue();
                     coinObj.SetActive(false);

@@ -16,6 +16,12 @@ public class CoinTests
     public void CoinsCountFromSwimmingThroughThemTappingBubblesTheSkyAndMoneyPacks()
     {
         Game.Start();
+        // The oldest coin stays while it is far ahead of the fish.
+        Game.RunUntil(() => Game.Find("Coin(Clone)") != null);
+        var ahead = Game.Find("Coin(Clone)");
+        ahead.transform.position = Game.Player.transform.position + new Vector3(95, 8);
+        Game.Run(1.5f);
+        Assert.True(ahead.activeSelf);
         Game.Play();
         Game.Press("Joystick", 300, 200);
         var coin = Game.Find("Coin(Clone)");
@@ -27,18 +33,20 @@ public class CoinTests
         Game.RunUntil(() => coin.activeSelf);
         Assert.True(coin.transform.position.x > Game.Player.transform.position.x);
 
+        int coins = Coins;
         Game.Tap("Bubble(Clone)");
-        Assert.Equal("2 / 500", Game.Text("CoinCount"));
+        Assert.Equal(coins + 1, Coins);
         Collect("SkyCoin(Clone)");
-        Assert.Equal("3 / 500", Game.Text("CoinCount"));
+        Assert.Equal(coins + 2, Coins);
         // Money packs come while the fish is high in the sky.
         Game.RunUntil(() =>
         {
             Game.Player.transform.position = new Vector3(Game.Player.transform.position.x, 40);
             return Game.Find("MoneyPack(Clone)") != null;
         });
+        coins = Coins;
         Collect("MoneyPack(Clone)");
-        Assert.Equal("13 / 500", Game.Text("CoinCount"));
+        Assert.Equal(coins + 10, Coins);
 
     }
 
