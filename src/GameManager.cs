@@ -531,6 +531,7 @@ public class GameManager : MonoBehaviour
 
         string json = JsonUtility.ToJson(new PersistedData
         {
+            coins = coinCount,
             coinLevel = coinLevel,
             playerType = PlayerMorphUtil.Instance.playerType,
             generalCounter = generalCounter,
@@ -552,13 +553,23 @@ public class GameManager : MonoBehaviour
             bf.Binder = new SaveDataBinder();
             using FileStream file = File.Open(Application.persistentDataPath + "/loveyouwhaleymuch.dat", FileMode.Open);
 
-            CryptoManager.AESEncryptedText encryptedData = (CryptoManager.AESEncryptedText)bf.Deserialize(file);
+            CryptoManager.AESEncryptedText encryptedData;
+            try
+            {
+                encryptedData = (CryptoManager.AESEncryptedText)bf.Deserialize(file);
+            }
+            catch (SerializationException)
+            {
+                // A corrupt, truncated or refused save is left unread, so the game starts afresh.
+                return;
+            }
             file.Close();
 
             string json = CryptoManager.Decrypt(encryptedData, "<SAVE_ENCRYPTION_PASSWORD>");
 
             PersistedData data = JsonUtility.FromJson<PersistedData>(json);
 
+            coinCount = data.coins;
             coinLevel = data.coinLevel;
             generalCounter = data.generalCounter;
             PlayerMorphUtil.Instance.playerType = data.playerType;

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
@@ -10,8 +9,11 @@ public class SaveTests
     public void ProgressIsSavedEncryptedWhenTheSceneEndsAndLoadedAtTheNextStart()
     {
         Game.Start();
-        Game.Tap("NoSharkButton");
         Game.Play();
+        Game.Meet(Game.Find("Coin(Clone)"));
+        Game.Start(Application.persistentDataPath);
+        Assert.Equal("1 / 500", Game.Text("CoinCount"));
+        Game.Tap("NoSharkButton");
         PlayerMorphUtil.Instance.ToSailfish();
 
         Game.Start(Application.persistentDataPath);
@@ -24,7 +26,7 @@ public class SaveTests
     }
 
     [Fact]
-    public void ASaveFileOfAnotherTypeIsRefused()
+    public void ASaveFileOfAnotherTypeOrATruncatedOneIsRefusedAndTheGameStartsAfresh()
     {
         var folder = Directory.CreateTempSubdirectory("fish-game-").FullName;
         using (var file = File.Create(folder + "/loveyouwhaleymuch.dat"))
@@ -35,7 +37,14 @@ public class SaveTests
         Game.Start(folder);
         Assert.Equal(0, GameManager.Instance.GeneralCounter);
         Assert.False(GameManager.Instance.NoSharkMode);
-        var refused = Assert.Throws<SerializationException>(() => GameManager.Instance.LoadData());
-        Assert.Contains(typeof(PersistedData).FullName, refused.Message);
+        Assert.True(Game.Find("GoldfishButton").GetComponent<PlayerSelectBtn>().playerEnabled);
+
+        Game.Play();
+        Game.StartEmpty();
+        var saved = File.ReadAllBytes(Game.SavePath);
+        File.WriteAllBytes(Game.SavePath, saved[..(saved.Length / 2)]);
+        Game.Start(folder);
+        Assert.Equal(0, GameManager.Instance.GeneralCounter);
+        Assert.True(Game.Find("GoldfishButton").GetComponent<PlayerSelectBtn>().playerEnabled);
     }
 }
