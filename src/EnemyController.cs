@@ -94,14 +94,14 @@ public class EnemyController : MonoBehaviour
                 allEnemies.Add(createdEnemy);
             }
 
-            if (allEnemies[0] != null && Vector3.Distance(player.transform.position, allEnemies[0].transform.position) > 80)
+            if (allEnemies[0] != null && allEnemies[0].transform.position.x < player.transform.position.x && Vector3.Distance(player.transform.position, allEnemies[0].transform.position) > 80)
             {
                 Object.Destroy(allEnemies[0]);
                 allEnemies.RemoveAt(0);
             }
-            else if (allEnemies[0] == null)
+            else
             {
-                allEnemies.RemoveAt(0);
+                allEnemies.RemoveAll(enemy => enemy == null);
             }
         }
     }

@@ -93,10 +93,10 @@ public class PlaneSpawner : MonoBehaviour
 
         }
 
-        // If the first spawned enemy is too far from player, delete it.
+        // If the first spawned enemy is too far behind the player, delete it.
         if (allPlanes[0] != null)
         {
-            if (Vector3.Distance(player.transform.position, allPlanes[0].transform.position) > 80)
+            if (allPlanes[0].transform.position.x < player.transform.position.x && Vector3.Distance(player.transform.position, allPlanes[0].transform.position) > 80)
             {
                 Destroy(allPlanes[0]);
                 allPlanes.RemoveAt(0);

@@ -82,12 +82,8 @@ public class WorldTests
         Game.Tap("NoSharkButton");
         Game.Play();
         Game.Press("Joystick", 300, 200);
-        // Planes fly in the sky, so they stay only while the fish is near the surface.
-        Game.RunUntil(() =>
-        {
-            Game.Player.transform.position = new Vector3(PlayerX, 14);
-            return Game.Find("Plane(Clone)") != null;
-        }, 40);
+        Game.RunUntil(() => Game.Find("Plane(Clone)") != null, 40);
+        var plane = Game.Find("Plane(Clone)");
         var submarine = Game.Find("Submarine(Clone)");
         var ship = Game.Find("Ship(Clone)");
 
@@ -99,6 +95,10 @@ public class WorldTests
         Game.Run(0.1f);
         Assert.True(submarine == null);
         Assert.True(ship == null);
+        // A plane far ahead stays until the fish has passed it.
+        Game.Player.transform.position = new Vector3(plane.transform.position.x - 400, 7);
+        Game.Run(10.1f);
+        Assert.True(plane != null);
 
         // Each time the fish is far ahead of the diver, the diver is put 20 to 30 ahead of it again.
         var diver = Object.FindObjectOfType<DiverAway>().transform;
