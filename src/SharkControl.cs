@@ -75,14 +75,14 @@ public class SharkControl : MonoBehaviour
         if (lookAtTarget)
         {
             Quaternion targetRotation = Quaternion.LookRotation(Vector3.forward, target - transform.position);
-            transform.rotation = Quaternion.RotateTowards(transform.rotation, targetRotation, lookSpeed);
 
             if (!lookWithY)
             {
                 // LookRotation points the local Y axis at the target, so an extra 90 degrees turns
                 // the X axis toward it instead.
-                transform.Rotate(0f, 0f, 90f);
+                targetRotation *= Quaternion.Euler(0f, 0f, 90f);
             }
+            transform.rotation = Quaternion.RotateTowards(transform.rotation, targetRotation, lookSpeed);
 
         }
 

@@ -44,6 +44,12 @@ public class SharkTests
         Game.Start();
         Game.Play();
         Game.RunUntil(() => SharkDistance < 50, 10);
+        // The shark turns its nose to the fish and keeps it there.
+        for (int step = 0; step < 5; step++, Game.Step())
+        {
+            var toFish = (Game.Player.transform.position - Game.Shark.transform.position).normalized;
+            Assert.InRange(Mathf.Atan2(toFish.y, toFish.x) - Mathf.Atan2(Game.Shark.transform.right.y, Game.Shark.transform.right.x), -0.2f, 0.2f);
+        }
         float sharkOnLine = Game.Find("line-shark").transform.position.x;
         Assert.InRange(sharkOnLine, Game.Find("line-whale").transform.position.x - 500, Game.Find("line-whale").transform.position.x - 400);
         Game.RunUntil(() => !Game.Player.activeSelf, 10);
