@@ -436,10 +436,7 @@ public class GameManager : MonoBehaviour
         {
             anim.Rebind();
         }
-        else
-        {
-            anim.SetTrigger("doPulse");
-        }
+        anim.SetTrigger("doPulse");
 
         coinCountText.text = coinCount.ToString() + " / " + (coinLevel == CoinLevel.Impossible ? "∞" : ((int)coinLevel).ToString());
     }
@@ -451,10 +448,7 @@ public class GameManager : MonoBehaviour
         {
             anim.Rebind();
         }
-        else
-        {
-            anim.SetTrigger("doPulse");
-        }
+        anim.SetTrigger("doPulse");
 
         jumpMeterText.text = (jumpMeter - 1).ToString() + " / 5";
     }
@@ -503,10 +497,7 @@ public class GameManager : MonoBehaviour
         {
             anim.Rebind();
         }
-        else
-        {
-            anim.SetTrigger("doInfoPulse");
-        }
+        anim.SetTrigger("doInfoPulse");
         if (isError)
         {
             infoText.color = Color.red;

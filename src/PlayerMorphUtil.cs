@@ -677,8 +677,7 @@ public partial class PlayerMorphUtil : MonoBehaviour {
 		Animator anim = timerCountText.GetComponent<Animator> ();
 		if (anim.isInitialized)
 			anim.Rebind ();
-		else
-			anim.SetTrigger ("doPulseMiddle");
+		anim.SetTrigger ("doPulseMiddle");
 
 		if (timer < 5)
 			timerCountText.color = Color.yellow;
