@@ -15,7 +15,7 @@ public class JoyButton : MonoBehaviour, IPointerUpHandler, IPointerDownHandler{
 		if(Debug.isDebugBuild){
 			if(Input.GetKeyDown(KeyCode.Space)){
 				pressed = true;
-			}else{
+			}else if(Input.GetKeyUp(KeyCode.Space)){
 				pressed = false;
 			}
 		}

@@ -44,7 +44,7 @@ public class JoystickControl : MonoBehaviour{
 				if (hit.collider.name.Equals("tube_bottom(Clone)")) {
 					hit.collider.gameObject.GetComponent<ExplodeOnCollide> ()._explodable.explode ();
 				} else {
-					distToHit = hit.distance;
+					distToHit = Mathf.Min (distToHit, hit.distance);
 				}
 			}
 		}

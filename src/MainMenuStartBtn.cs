@@ -5,6 +5,7 @@ using System.Collections;
 public class MainMenuStartBtn: MonoBehaviour, IPointerClickHandler {
 	
 	GameObject mainMenu;
+	bool clicked;
 
 	// Use this for initialization
 	void Start () {
@@ -12,6 +13,8 @@ public class MainMenuStartBtn: MonoBehaviour, IPointerClickHandler {
 	}
 	
 	public void OnPointerClick(PointerEventData eventData) {
+		if (this.clicked) return;
+		this.clicked = true;
 
 		if (GameManager.Instance.GeneralCounter == 0) {
 			GameManager.Instance.RunTutorial ();

@@ -46,6 +46,7 @@ public class MoneyPackSpawner : MonoBehaviour {
 				foreach (GameObject prefabInstance in allPrefabs) {
 					prefabInstance.SetActive (false);
 				}
+				allPrefabs.Clear ();
 			}
 
 			// Prevent the queue from filling up

@@ -50,9 +50,9 @@ public class SubmarineSpawner: MonoBehaviour
                   Destroy(go);}
               }
               if (go != null) {
-           // For example, a camera move of 0.5 shifts the submarine by 0.45. Moves of 20 or more,
-           // such as a camera jump, are ignored.
-           if (movingCamera < 20) {
+           // For example, a camera move of 0.5 shifts the submarine by 0.45. Moves of 20 or more
+           // either way, such as a camera jump, are ignored.
+           if (Mathf.Abs(movingCamera) < 20) {
             go.transform.position += Vector3.right * (movingCamera * speedMultiplier);
         }
      }

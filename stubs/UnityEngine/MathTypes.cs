@@ -188,6 +188,7 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / MathF.PI;
         public static float Abs(float f) => MathF.Abs(f);
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
+        public static float Min(float a, float b) => MathF.Min(a, b);
     }
 
     public struct Color

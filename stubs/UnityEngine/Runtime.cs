@@ -36,6 +36,7 @@ namespace UnityEngine
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var value) ? value : 0f;
         public static bool GetKey(KeyCode key) => keys.TryGetValue(key, out var k) && k.down;
         public static bool GetKeyDown(KeyCode key) => keys.TryGetValue(key, out var k) && k.down && k.frame == Time.frameCount;
+        public static bool GetKeyUp(KeyCode key) => keys.TryGetValue(key, out var k) && !k.down && k.frame == Time.frameCount;
         public static bool GetMouseButton(int button) => buttons.TryGetValue(button, out var b) && b.down;
         public static bool GetMouseButtonDown(int button) => buttons.TryGetValue(button, out var b) && b.down && b.frame == Time.frameCount;
         public static bool GetMouseButtonUp(int button) => buttons.TryGetValue(button, out var b) && !b.down && b.frame == Time.frameCount;
