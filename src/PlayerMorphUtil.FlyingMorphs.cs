@@ -1,8 +1,9 @@
 /*
- * The second part of PlayerMorphUtil: six fish objects of which a morph shows one, hiding the
- * other five, with rainbow and shine. The flying morphs without arguments reuse the object of
- * their plain counterpart and differ only in the recorded type; they also hide rainbow and show
- * shine. Instance, playerType, Awake and the plain morphs are in PlayerMorphUtil.cs.
+ * The part of PlayerMorphUtil that holds the flying morphs without arguments and the six fish
+ * objects of which such a morph shows one, hiding the other five, with rainbow and shine. These
+ * morphs reuse the object of their plain counterpart and differ only in the recorded type; they
+ * also hide rainbow and show shine. Instance, playerType, Awake and the plain morphs are in
+ * PlayerMorphUtil.cs.
  */
 using UnityEngine;
 
