@@ -3,7 +3,7 @@ using UnityEngine;
 public class DiverSpawner : MonoBehaviour
 {
     public GameObject player;
-    int spawnChance;
+    int spawnDelay;
     // Start is called before the first frame update
     void Start()
     {
@@ -20,13 +20,13 @@ public class DiverSpawner : MonoBehaviour
     {
         if (player == null) return;
 
-        spawnChance = Random.Range(10, 20);
+        spawnDelay = Random.Range(10, 20);
         float randX = Random.Range(20, 30);
         float randY = Random.Range(-5.5f, 4.2f);
         Transform playerTransform = player.transform;
 
         gameObject.transform.position = new Vector3(playerTransform.position.x + randX, randY, playerTransform.position.z + 1);
 
-        Invoke("Spawn", spawnChance);
+        Invoke("Spawn", spawnDelay);
     }
 }

@@ -44,7 +44,7 @@ public class LevelFinishedController : MonoBehaviour
 				break;
 		}
 
-		StartCoroutine(FadeLevelFinishedPanelPanelIn());
+		StartCoroutine(FadeLevelFinishedPanelIn());
 	}
 
 	private void OnDisable()
@@ -76,7 +76,7 @@ public class LevelFinishedController : MonoBehaviour
 	{
 	}
 
-	IEnumerator FadeLevelFinishedPanelPanelIn()
+	IEnumerator FadeLevelFinishedPanelIn()
 	{
 		// UI immediattely shows
 		bg.SetActive(true);
@@ -119,11 +119,11 @@ public class LevelFinishedController : MonoBehaviour
 		yield return new WaitForSeconds(8);
 
 		GameManager.Instance.ResetGame(false);
-		StartCoroutine(FadeLevelFinishedPanelPanelOut());
+		StartCoroutine(FadeLevelFinishedPanelOut());
 		yield return null;
 	}
 
-	IEnumerator FadeLevelFinishedPanelPanelOut()
+	IEnumerator FadeLevelFinishedPanelOut()
 	{
 		CanvasGroup menuPanel = this.GetComponent<CanvasGroup>();
 

@@ -31,7 +31,7 @@ public partial class PlayerMorphUtil : MonoBehaviour
     /// <summary>
     /// Shows the goldfish object, records FLYING_GOLDFISH and switches shine on.
     /// </summary>
-    public void ToFlyingGoldGish()
+    public void ToFlyingGoldfish()
     {
         rainbow.SetActive(false);
         shine.SetActive(true);

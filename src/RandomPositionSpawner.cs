@@ -9,7 +9,7 @@ public class RandomPositionSpawner : MonoBehaviour
     public GameObject follower;
     public Camera mainCamera;
     Vector3 world;
-    private int spawnChance;
+    private int spawnDelay;
 
     // Start is called before the first frame update
     void Start()
@@ -26,10 +26,10 @@ public class RandomPositionSpawner : MonoBehaviour
     {
         // Integer Random.Range excludes the maximum, so the delay before the next move is 2 or 3
         // seconds.
-        spawnChance = Random.Range(2, 4);
+        spawnDelay = Random.Range(2, 4);
         float x = mainCamera.transform.position.x + Random.Range(25, 40); ;
         float y = Random.Range(-5.5f, 4.2f);
         gameObject.transform.position = new Vector3(x, y, follower.transform.position.z);
-        Invoke("Spawn", spawnChance);
+        Invoke("Spawn", spawnDelay);
     }
 }
