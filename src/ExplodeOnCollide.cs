@@ -43,8 +43,7 @@ public class ExplodeOnCollide : MonoBehaviour {
                     GameObject obj = Instantiate(toonExplosion,
                                    gameObject.transform.position, Quaternion.identity);
                     obj.transform.localScale *= 2;
-                    ExplosionForce eplosionForce = GetComponent<ExplosionForce>();
-                    eplosionForce.doExplosion(gameObject.transform.position);
+                    GetComponent<ExplosionForce>().doExplosion(gameObject.transform.position);
                     Destroy(obj, 1.0f);
                 }
             }

@@ -26,8 +26,6 @@ public class FaceTouchPos : MonoBehaviour {
             var worldPos = Input.mousePosition;
             worldPos = mainCamera.ScreenToWorldPoint(worldPos);
 
-            Vector2 direction = new Vector2(worldPos.x - transform.position.x, worldPos.y - transform.position.y);
-         
             worldPos.x = worldPos.x - transform.position.x;
             worldPos.y = worldPos.y - transform.position.y;
             float radians = Mathf.Atan2(worldPos.y, worldPos.x);

@@ -54,7 +54,7 @@ public class GeneralSpawner : MonoBehaviour
             {
                 return;
             }
-            GameObject clone = Instantiate(prefab, whereToSpawn, Quaternion.identity);
+            Instantiate(prefab, whereToSpawn, Quaternion.identity);
         }
 
         foreach (var prefab in allPrefabs)

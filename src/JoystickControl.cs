@@ -120,7 +120,6 @@ public class JoystickControl : MonoBehaviour{
 		if (moveEnabled) {
 			float x = (joystick.Horizontal / 2) * moveSpeedMultiplier;
 			float y = (joystick.Vertical / 2) * moveSpeedMultiplier;
-			Vector3 direction = new Vector3 (x, y).normalized;
 
 			Vector2 moveDirection = rb.velocity;
 			float boostMultiplier = GameManager.Instance.boostPower > 0.1f ? mBoostMultiplier : 1;

@@ -34,7 +34,7 @@ public class PipeSpawnerScript : MonoBehaviour
             randX = Random.Range(player.transform.position.x + 20, player.transform.position.x + 100);
             randZrotate = Random.Range(-40, 40);
             whereToSpawn = new Vector3(randX, randY, -8);
-            var newPipe = Instantiate(pipe, whereToSpawn, Quaternion.AngleAxis(randZrotate, Vector3.forward));
+            Instantiate(pipe, whereToSpawn, Quaternion.AngleAxis(randZrotate, Vector3.forward));
         }
 
         // For each pipe, if the pipe is semi close to player, turn on physics, else freeze physics

@@ -16,7 +16,7 @@ public class Player2DExample : MonoBehaviour
 
         if (direction != Vector3.zero)
         {
-            transform.rotation = Quaternion.LookRotation(Vector3.forward, new Vector3(direction.x, direction.y, 0));
+            transform.rotation = Quaternion.LookRotation(Vector3.forward, direction);
             transform.Translate(direction * moveSpeed * Time.deltaTime, Space.World);
         }
     }

@@ -68,8 +68,7 @@ public class SharkControl : MonoBehaviour
         {
             // followSpeed is a distance per physics step, not per second, because it is not
             // multiplied by a time delta.
-            Vector3 newPosition = Vector3.MoveTowards(transform.position, target, followSpeed);
-            transform.position = newPosition;
+            transform.position = Vector3.MoveTowards(transform.position, target, followSpeed);
         }
 
         if (lookAtTarget)

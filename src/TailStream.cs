@@ -14,7 +14,6 @@ public class TailStream : MonoBehaviour
     {
         transform.position = new Vector3(tail.transform.position.x + offsetX, tail.transform.position.y + offsetY, tail.transform.position.z);
     
-        Quaternion rotationZ = tail.transform.rotation;
-        transform.transform.rotation = rotationZ;
+        transform.rotation = tail.transform.rotation;
     }
 }
