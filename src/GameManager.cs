@@ -590,29 +590,27 @@ public class GameManager : MonoBehaviour
 
     public CoinLevel CheckCoinLevel()
     {
-        var currCoinLevel = (int)coinLevel;
-
-        if (coinCount < currCoinLevel)
+        if (coinCount < (int)coinLevel)
         {
             return coinLevel;
         }
-        else if (coinCount < 500)
+        else if (coinCount < (int)CoinLevel.First)
         {
             return CoinLevel.First;
         }
-        else if (coinCount < 1000)
+        else if (coinCount < (int)CoinLevel.Second)
         {
             return CoinLevel.Second;
         }
-        else if (coinCount < 2000)
+        else if (coinCount < (int)CoinLevel.Third)
         {
             return CoinLevel.Third;
         }
-        else if (coinCount < 5000)
+        else if (coinCount < (int)CoinLevel.Fourth)
         {
             return CoinLevel.Fourth;
         }
-        else if (coinCount < 20000)
+        else if (coinCount < (int)CoinLevel.Fifth)
         {
             return CoinLevel.Fifth;
         }
